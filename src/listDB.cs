@@ -1,0 +1,8 @@
+namespace ZaltaTo
+{
+    class listDB
+    {
+        public string DBName = "";
+        public string DBDesc = "";
+    }
+}
