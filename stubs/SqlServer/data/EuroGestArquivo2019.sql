@@ -1,0 +1,1 @@
+create table Arquivo(Numero int);

@@ -1,0 +1,1 @@
+create table Documentos(Numero int, Descricao nvarchar(100));
