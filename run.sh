@@ -17,7 +17,7 @@ fi
 export ZALTATO_UPDATES_DIR=$updates
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll 14330 sa 'Senha#2026' stubs/SqlServer/data &
 dotnet stubs/UpdateServer/bin/Debug/net10.0/UpdateServerStandIn.dll 18085 "$updates" &
-trap 'kill $(jobs -p) 2>/dev/null' EXIT
+trap 'kill $(jobs -p) 2>/dev/null; [ "$1" = test ] && rm -rf "$updates"' EXIT
 for port in 14330 18085; do
     for i in $(seq 100); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.1; done
 done

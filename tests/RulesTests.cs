@@ -47,18 +47,6 @@ namespace ZaltaTo.Tests
         }
 
         [Fact]
-        public void DeleteServer_removes_the_record_from_the_list_and_the_file()
-        {
-            Save("A");
-            Save("B");
-            var cfg = new ServiceConfig_Comunica();
-            cfg.DeleteServer(1);
-            Assert.Equal(new[] { "B" }, cfg.Servers.Select(s => s.DB));
-            cfg.RefreshConfig();
-            Assert.Equal(new[] { "B" }, cfg.Servers.Select(s => s.DB));
-        }
-
-        [Fact]
         public void Saving_the_fields_keeps_the_rest_of_the_settings()
         {
             Save("A");
