@@ -98,42 +98,25 @@ namespace ZaltaTo.Tests
             });
         }
 
-        [Fact]
-        public void Arrancar_starts_the_service_and_logs_a_failure()
+        [Theory]
+        [InlineData("butStart_Comunica", "Stopped", "Running", "Service Start")]
+        [InlineData("butStop_Comunica", "Running", "Stopped", "Service Stop")]
+        public void Arrancar_and_Parar_change_the_status_and_log_a_failure(string button, string from, string to, string logged)
         {
+            File.WriteAllText(StatusFile, from);
             UI.Run(() =>
             {
                 var form = Open();
-                Assert.True(UI.Wait(() => UI.Get<Button>(form, "butStart_Comunica").Enabled));
-                UI.Click(form, "butStart_Comunica");
-                Assert.Equal("Running", File.ReadAllText(StatusFile));
+                Assert.True(UI.Wait(() => UI.Get<Button>(form, button).Enabled));
+                UI.Click(form, button);
+                Assert.Equal(to, File.ReadAllText(StatusFile));
 
-                File.WriteAllText(StatusFile, "Stopped");
-                Assert.True(UI.Wait(() => UI.Get<Button>(form, "butStart_Comunica").Enabled));
-                File.WriteAllText(StatusFile, "Running");
-                int logged = EventCount("Service Start");
-                UI.Click(form, "butStart_Comunica");
-                Assert.Equal(logged + 1, EventCount("Service Start"));
-            });
-        }
-
-        [Fact]
-        public void Parar_stops_the_service_and_logs_a_failure()
-        {
-            File.WriteAllText(StatusFile, "Running");
-            UI.Run(() =>
-            {
-                var form = Open();
-                Assert.True(UI.Wait(() => UI.Get<Button>(form, "butStop_Comunica").Enabled));
-                UI.Click(form, "butStop_Comunica");
-                Assert.Equal("Stopped", File.ReadAllText(StatusFile));
-
-                File.WriteAllText(StatusFile, "Running");
-                Assert.True(UI.Wait(() => UI.Get<Button>(form, "butStop_Comunica").Enabled));
-                File.WriteAllText(StatusFile, "Stopped");
-                int logged = EventCount("Service Stop");
-                UI.Click(form, "butStop_Comunica");
-                Assert.Equal(logged + 1, EventCount("Service Stop"));
+                File.WriteAllText(StatusFile, from);
+                Assert.True(UI.Wait(() => UI.Get<Button>(form, button).Enabled));
+                File.WriteAllText(StatusFile, to);
+                int before = EventCount(logged);
+                UI.Click(form, button);
+                Assert.Equal(before + 1, EventCount(logged));
             });
         }
 
