@@ -50,7 +50,8 @@ namespace ZaltaTo
 
         private void clearFields(bool clearLista)
         {
-           
+            if (clearLista)
+                eselDB.Lista = "";
             eselDB.Chave = "";
           
         }
@@ -149,8 +150,13 @@ namespace ZaltaTo
                 }
                 eselDB.Lista = strb.ToString();
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                MessageBox.Show(String.Format("Ocorreu uma falha ao ligar ao servidor: {0}", exc.Message), "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            finally
+            {
+                myConn.Dispose();
             }
 
                         

@@ -172,7 +172,16 @@ namespace ZaltaTo
             string serviceOnlineVersion = "";
 
             Jalridor_GlobalCom.wsActualizacoes.ActualizacoesSoapClient wsActualizacoes = Jalridor_GlobalCom.MainMod.BuildWsJalridorActualizacoesClient();
-            DataTable dtVersion = wsActualizacoes.GetServiceVersions(UpdatesServiceAccessCode, "ZaltaTo");
+            DataTable dtVersion;
+            try
+            {
+                dtVersion = wsActualizacoes.GetServiceVersions(UpdatesServiceAccessCode, "ZaltaTo");
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(String.Format("Ocorreu uma falha ao verificar a existência de atualizações!\r\nExceção:{0}", exc.Message), "Falha na atualização", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
             if (dtVersion.Rows.Count > 0)
             {
                 serviceOnlineVersion = dtVersion.Rows[0]["ServiceVersion"].ToString();

@@ -104,9 +104,10 @@ namespace ZaltaTo
         private string getServerDescription(Jalridor_GlobalCom.RegServer srv)
         {
             string iRet = "";
+            SqlConnection conn = null;
             try
             {
-                SqlConnection conn = new SqlConnection(Jalridor_GlobalCom.MainMod.ConnStrManual(srv.Server, srv.DB, srv.Login, srv.Password));
+                conn = new SqlConnection(Jalridor_GlobalCom.MainMod.ConnStrManual(srv.Server, srv.DB, srv.Login, srv.Password));
                 conn.Open();
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = conn;
@@ -128,6 +129,11 @@ namespace ZaltaTo
                 // Any connection or query failure becomes the description text, so one unreachable
                 // server does not stop the list from loading.
                 iRet = string.Format("Ocorreu uma falha ao ligar ao servidor: {0}", ex.Message);
+            }
+            finally
+            {
+                if (conn != null)
+                    conn.Dispose();
             }
             return iRet;
         }

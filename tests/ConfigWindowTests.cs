@@ -95,6 +95,7 @@ namespace ZaltaTo.Tests
             {
                 var form = Open();
                 string[] offered = null;
+                string failure = null;
                 var refusals = new System.Collections.Generic.List<string>();
                 var shown = UI.Modal(() => UI.Click(form, "butAdicionar"), dialog =>
                 {
@@ -103,6 +104,10 @@ namespace ZaltaTo.Tests
                     UI.Type(dialog, "txtPassword", Password);
                     UI.Click(dialog, "butLigar");
                     var databases = UI.Get<eCombo>(dialog, "eselDB");
+                    UI.Type(dialog, "txtPassword", "errada");
+                    failure = UI.Modal(() => UI.Click(dialog, "butLigar")).Single();
+                    UI.Type(dialog, "txtPassword", Password);
+                    UI.Click(dialog, "butLigar");
                     offered = databases.Items.Cast<object>().Select(o => o.ToString()).ToArray();
                     foreach (string db in new[] { "", "EuroGestArquivo2019", "EuroGestMetal2024" })
                     {
@@ -113,6 +118,7 @@ namespace ZaltaTo.Tests
                     UI.Click(dialog, "butGravar");
                 });
                 Assert.Equal(new[] { "Registo de Servidor" }, shown);
+                Assert.StartsWith("Ocorreu uma falha ao ligar ao servidor: Login failed for user 'sa'.", failure);
                 Assert.Equal(new[] { "", "2019 db_offline", "2024 - Metalúrgica Silva, Lda (2024)", "2023 - Têxteis do Norte, S.A. (2023)" }, offered);
                 Assert.Equal(new[] { "Tem que seleccionar a base de dados!", "A base de dados seleccionada não se encontra disponível!", "Esta combinação de Servidor e Base de Dados já se encontra reguistada" }, refusals);
                 Assert.Equal(new[] { Metal, Texteis + "*" }, Rows(form));

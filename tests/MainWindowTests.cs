@@ -149,7 +149,7 @@ namespace ZaltaTo.Tests
         }
 
         [Fact]
-        public void The_same_or_an_older_version_leaves_the_window_open()
+        public void The_same_or_an_older_version_or_a_failed_check_leaves_the_window_open()
         {
             foreach (string online in new[] { "20250916", "20240101" })
             {
@@ -161,6 +161,14 @@ namespace ZaltaTo.Tests
                     Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), Installer + ".exe")));
                 });
             }
+
+            new Jalridor_GlobalCom.ServiceConfig_Base { JalridorURL = "http://127.0.0.1:18099/" }.SaveWcFConfig();
+            UI.Run(() =>
+            {
+                frmServiceConfigBase form = null;
+                Assert.StartsWith("Ocorreu uma falha ao verificar a existência de atualizações!", UI.Modal(() => form = Open()).Single());
+                Assert.True(form.Visible);
+            });
         }
 
         [Fact]
