@@ -123,7 +123,7 @@ namespace ZaltaTo
             }
 
             frmConfig_Comunica frmComunicaCfg = new frmConfig_Comunica(this);
-            DialogResult dlgRes = frmComunicaCfg.ShowDialog();
+            frmComunicaCfg.ShowDialog();
               
         }
 
@@ -146,22 +146,22 @@ namespace ZaltaTo
                 return;
             }
 
-            string sceneName = "SetupJalridor_GlobalServicesConfig-Silent.exe";
+            string setupFileName = "SetupJalridor_GlobalServicesConfig-Silent.exe";
 
             string path;
             path = System.IO.Path.GetTempPath();
 
-            string updBat = String.Format("{0}{1}", path, sceneName);
+            string setupFilePath = String.Format("{0}{1}", path, setupFileName);
 
-            if (System.IO.File.Exists(updBat))
+            if (System.IO.File.Exists(setupFilePath))
             {
                 try
                 {
-                    System.IO.File.Delete(updBat);
+                    System.IO.File.Delete(setupFilePath);
                 }
                 catch(Exception exc)
                 {
-                    MessageBox.Show(String.Format("Ocorreu uma falha ao eliminar o ficheiro de atualização anterior!\r\nVerifique se existem processos a utilizar o ficheiro {0}.\r\nExceção:{1}",sceneName,exc.Message), "Falha na atualização", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(String.Format("Ocorreu uma falha ao eliminar o ficheiro de atualização anterior!\r\nVerifique se existem processos a utilizar o ficheiro {0}.\r\nExceção:{1}",setupFileName,exc.Message), "Falha na atualização", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     Application.Exit();
                     return;
 
@@ -203,22 +203,22 @@ namespace ZaltaTo
            
             if (updateIt)
             {
-                string dwUrl = String.Format("{0}{1}", cfg_base.JalridorURL, sceneName);
+                string dwUrl = String.Format("{0}{1}", cfg_base.JalridorURL, setupFileName);
 
                 try
                 {
                     System.Net.WebClient wC = new System.Net.WebClient();
-                    wC.DownloadFile(dwUrl, updBat);
+                    wC.DownloadFile(dwUrl, setupFilePath);
                 }
                 catch (Exception exc)
                 {
-                    MessageBox.Show(String.Format("Ocorreu uma falha ao descarregar o ficheiro de atualização!\r\nExceção:{1}", sceneName, exc.Message), "Falha na atualização", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(String.Format("Ocorreu uma falha ao descarregar o ficheiro de atualização!\r\nExceção:{1}", setupFileName, exc.Message), "Falha na atualização", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     Application.Exit();
                     return;
                 }
 
                 MessageBox.Show("Esta aplicação vai atualizar-se.\r\nApós o processo de atualização, abra-a novamente por favor.", "Processo de atualização:", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                System.Diagnostics.Process activeProcess = System.Diagnostics.Process.Start(updBat);
+                System.Diagnostics.Process.Start(setupFilePath);
 
                 Application.DoEvents();
 
