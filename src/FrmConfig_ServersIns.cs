@@ -105,9 +105,9 @@ namespace ZaltaTo
 
                 while (reader.Read())
                 {
-                    listDB lult = new listDB();
-                    lult.DBName = reader["name"].ToString();
-                    listDBs.Add(lult);
+                    listDB db = new listDB();
+                    db.DBName = reader["name"].ToString();
+                    listDBs.Add(db);
                 }
                 reader.Close();
 

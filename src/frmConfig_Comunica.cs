@@ -103,7 +103,7 @@ namespace ZaltaTo
         /// </summary>
         private string getServerDescription(Jalridor_GlobalCom.RegServer srv)
         {
-            string iRet = "";
+            string description = "";
             SqlConnection conn = null;
             try
             {
@@ -116,7 +116,7 @@ namespace ZaltaTo
                 SqlDataReader rd = cmd.ExecuteReader();
                 if (rd.Read())
                 {
-                    iRet = string.Format("{0} - {1} ({2})", srv.DB.Substring(srv.DB.Length - 4, 4), rd["NomeEmpresa"].ToString(), rd["Ano"].ToString());
+                    description = string.Format("{0} - {1} ({2})", srv.DB.Substring(srv.DB.Length - 4, 4), rd["NomeEmpresa"].ToString(), rd["Ano"].ToString());
                 }
                 rd.Close();
 
@@ -128,14 +128,14 @@ namespace ZaltaTo
             {
                 // Any connection or query failure becomes the description text, so one unreachable
                 // server does not stop the list from loading.
-                iRet = string.Format("Ocorreu uma falha ao ligar ao servidor: {0}", ex.Message);
+                description = string.Format("Ocorreu uma falha ao ligar ao servidor: {0}", ex.Message);
             }
             finally
             {
                 if (conn != null)
                     conn.Dispose();
             }
-            return iRet;
+            return description;
         }
 
         /// <summary>
