@@ -101,11 +101,9 @@ namespace ZaltaTo.Tests
                 {
                     UI.Type(dialog, "txtServer", Server);
                     UI.Type(dialog, "txtLogin", "sa");
-                    UI.Type(dialog, "txtPassword", Password);
-                    UI.Click(dialog, "butLigar");
-                    var databases = UI.Get<eCombo>(dialog, "eselDB");
                     UI.Type(dialog, "txtPassword", "errada");
                     failure = UI.Modal(() => UI.Click(dialog, "butLigar")).Single();
+                    var databases = UI.Get<eCombo>(dialog, "eselDB");
                     UI.Type(dialog, "txtPassword", Password);
                     UI.Click(dialog, "butLigar");
                     offered = databases.Items.Cast<object>().Select(o => o.ToString()).ToArray();
